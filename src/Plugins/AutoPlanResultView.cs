@@ -1,8 +1,6 @@
 using System.Collections;
 using Allabex.Core.Plugins;
-using DV = Allabex.Core.DomainViews;
 using DC = Allabex.Revizor.DomainControllers;
-using Allabex.Revizor.DomainControllers.Metoda;
 
 namespace AutoCalc.Win.Plugins
 {
