@@ -8,6 +8,7 @@ using Allabex.Revizor.Misc;
 using DAG.Views.Gantt.Windows.Forms;
 using DAG.Views.Windows.Forms;
 using System.Drawing.Drawing2D;
+using System.Globalization;
 using Allabex.Revizor.DomainControllers;
 
 namespace AutoCalc.Win
@@ -150,7 +151,7 @@ namespace AutoCalc.Win
             // просроченные как реальные, так и запланированные - красные
             style = string.Format(
                 "(DTR1 <= #{0}# && REVIZSTATUS < {1}) || (DTR2 <= #{0}# && REVIZSTATUS < {2}) || (StartTime <= #{0}# && REVIZSTATUS == -1)",
-                DateTime.Now.ToString("M/d/yyyy"),
+                DateTime.Now.ToString("M/d/yyyy", CultureInfo.InvariantCulture),
                 (int)RevizStatus.Start,
                 (int)RevizStatus.Act
                 );
@@ -161,7 +162,7 @@ namespace AutoCalc.Win
 
             style = string.Format(
                 "(StartTime <= #{0}# && REVIZSTATUS < {1}) || (DT2 <= #{0}# && REVIZSTATUS < {2})",
-                DateTime.Now.ToString("M/d/yyyy"),
+                DateTime.Now.ToString("M/d/yyyy", CultureInfo.InvariantCulture),
                 (int)RevizStatus.Start,
                 (int)RevizStatus.Act);
             // The schedule chart checks StartTime and DT2, while the timeline chart checks DTR1,
@@ -180,7 +181,7 @@ namespace AutoCalc.Win
             // просроченные ревизии - красный
             style = string.Format(
                 "((DTR1 <= #{0}# && REVIZSTATUS < {1}) || (DTR2 <= #{0}# && REVIZSTATUS < {2}) || (StartTime <= #{0}# && REVIZSTATUS == -1)) && PLANSTATUSVALUE == {3}",
-                DateTime.Now.ToString("M/d/yyyy"),
+                DateTime.Now.ToString("M/d/yyyy", CultureInfo.InvariantCulture),
                 (int)RevizStatus.Start,
                 (int)RevizStatus.Act,
                 (int)PlanOrgStatus.Planned
@@ -192,7 +193,7 @@ namespace AutoCalc.Win
 
             style = string.Format(
                 "((StartTime <= #{0}# && REVIZSTATUS < {1}) || (DT2 <= #{0}# && REVIZSTATUS < {2})) && PLANSTATUSVALUE == {3}",
-                DateTime.Now.ToString("M/d/yyyy"),
+                DateTime.Now.ToString("M/d/yyyy", CultureInfo.InvariantCulture),
                 (int)RevizStatus.Start,
                 (int)RevizStatus.Act,
                 (int)PlanOrgStatus.Planned);
@@ -233,7 +234,7 @@ namespace AutoCalc.Win
 
             // A current row that is past its start and has REVIZSTATUS -1 still keeps the blue bar
             // but gets red text.
-            style = string.Format("IsCurrent && (StartTime <= #{0}# && REVIZSTATUS == -1)", DateTime.Now.ToString("M/d/yyyy"));
+            style = string.Format("IsCurrent && (StartTime <= #{0}# && REVIZSTATUS == -1)", DateTime.Now.ToString("M/d/yyyy", CultureInfo.InvariantCulture));
             AddActivityBarStyle(ganttChart, style, Color.SkyBlue, Color.Red);
             AddActivityBarStyle(scheduleChart, style, Color.SkyBlue, Color.Red);
 

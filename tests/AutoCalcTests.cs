@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Allabex.Revizor.DomainControllers;
 using Allabex.Revizor.DomainControllers.AutoCalc;
@@ -78,15 +80,26 @@ namespace AutoCalc.Win.Tests
         {
             GanttChart gantt = new GanttChart();
             ScheduleChart schedule = new ScheduleChart();
-            WinAutoPlan.CustomizePlanCharts(gantt, schedule);
-            WinAutoPlan.CustomizePlanCharts(gantt, schedule);
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("ru-RU");
+            try
+            {
+                WinAutoPlan.CustomizePlanCharts(gantt, schedule);
+                WinAutoPlan.CustomizePlanCharts(gantt, schedule);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
 
             Assert.True(gantt.GanttTable.HideChilds);
+            string today = "#" + DateTime.Today.ToString("M/d/yyyy", CultureInfo.InvariantCulture) + "#";
             foreach (HierarchyChart chart in new HierarchyChart[] { gantt, schedule })
             {
                 ActivityBarStyle[] styles = chart.ActivityBarStyles.Cast<ActivityBarStyle>().ToArray();
                 Assert.Equal(11, styles.Length);
                 Assert.Equal("Normal && PLANSTATUSVALUE == 3", styles[0].StyleFor);
+                Assert.Contains(today, styles[1].StyleFor);
                 Assert.Equal(chart.ActivityToolTip, styles[0].ToolTip);
                 Assert.Equal(DockStyle.Fill, chart.Dock);
             }
