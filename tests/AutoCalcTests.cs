@@ -7,7 +7,6 @@ using System.Threading;
 using System.Windows.Forms;
 using Allabex.Revizor.DomainControllers;
 using Allabex.Revizor.DomainControllers.AutoCalc;
-using AutoCalc.Win;
 using AutoCalc.Win.Plugins;
 using DAG.Views.Gantt.Windows.Forms;
 using DAG.Views.Windows.Forms;
