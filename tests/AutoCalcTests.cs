@@ -103,8 +103,8 @@ namespace AutoCalc.Win.Tests
                 Assert.Equal(DockStyle.Fill, chart.Dock);
             }
 
-            Assert.Equal("Reservations", gantt.ActivityBarStyles.Cast<ActivityBarStyle>().First().RightText.Value);
-            Assert.Equal("Name", schedule.ActivityBarStyles.Cast<ActivityBarStyle>().First().InsideText.Value);
+            Assert.Equal("Reservations", ((ActivityBarStyle)gantt.ActivityBarStyles[0]).RightText.Value);
+            Assert.Equal("Name", ((ActivityBarStyle)schedule.ActivityBarStyles[0]).InsideText.Value);
             Assert.Equal(System.Drawing.Color.Red, ((ActivityBarStyle)gantt.ActivityBarStyles[1]).RightText.TextColor);
             Assert.Equal(System.Drawing.Color.Red, ((ActivityBarStyle)schedule.ActivityBarStyles[1]).InsideText.TextColor);
         }
