@@ -40,6 +40,7 @@ namespace AutoCalc.Win
                 // OK means save, Yes means view without saving, and any other result, including
                 // Cancel or closing the form, means do not save.
                 DialogResult dr = f.ShowDialog();
+                f.Dispose();
                 if (dr == DialogResult.OK)
                 {
                     apr.State = AutoPlanResultState.Save;

@@ -25,6 +25,7 @@ namespace AutoCalc.Win.Plugins
             // The view is opened with 0 as its second argument.
             FormDialogAutoView form = new FormDialogAutoView((DC.PlanListController)argumentsList[0], 0);
             form.Run();
+            form.Dispose();
 			
 			return base.InternalExec(argumentsList);
 		}
