@@ -144,7 +144,7 @@ namespace AutoCalc.Win
 
             // Styles are added in a fixed order; each later condition covers cases of earlier
             // ones, so reordering changes which colours show.
-            style = string.Format("Normal && PLANSTATUSVALUE == {0}", 3);
+            style = string.Format("Normal && PLANSTATUSVALUE == {0}", (int)PlanOrgStatus.Manually);
             AddActivityBarStyle(ganttChart, style, colorManually, Color.Empty);
             AddActivityBarStyle(scheduleChart, style, colorManually, Color.Empty);
 
@@ -172,7 +172,7 @@ namespace AutoCalc.Win
 
 
             // запланированные ревизии - зелёные
-            style = string.Format("Normal && PLANSTATUSVALUE == {0}", 0);
+            style = string.Format("Normal && PLANSTATUSVALUE == {0}", (int)PlanOrgStatus.Planned);
             // The same status gets grey text in the timeline chart and darker text in the schedule
             // chart.
             AddActivityBarStyle(ganttChart, style, colorPlannedActive, colorActiveFontExpired);
